@@ -292,7 +292,8 @@ public class LevelSelect : MonoBehaviour
                 ttbuBG.GetComponent<Image>().color = new Color(0.9f, 0.6f, 0, 1);
                 ttbuClock.GetComponent<Image>().color = new Color(1, 1, 1, 1);
                 ttbuLevel.color = new Color(0, 0, 0, 1);
-                if (float.Parse(timeText) > float.Parse(ttbuText))
+                // As in Start, an empty last-tier target is never parsed: the level stays at this tier.
+                if ((ttbuText == "") || (float.Parse(timeText) > float.Parse(ttbuText)))
                 {
                     bgLevel.GetComponent<Image>().color = new Color(0.6f, 0.6f, 0.7f, 1);
                     bgLevel.sprite = bannerspriteList[3];
