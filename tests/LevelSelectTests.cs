@@ -41,9 +41,8 @@ public class LevelSelectTests : IDisposable
         string[] save = World(i => rows[i][0], 694);
         save[691] = mode;
         save[693] = chosen;
-        // Names take 25 lines a world, not 30.
-        string[] names = World(i => "Level " + (i + 1), 582)[5..];
-        names[576] = "World 2";
+        // Names take 25 lines a world; the title is line 577.
+        string[] names = new string[25].Concat(Enumerable.Range(1, 25).Select(n => "Level " + n)).Concat(new string[526]).Append("World 2").ToArray();
         File.WriteAllLines("_SaveTime.txt", save);
         File.WriteAllLines("_TimeToBeat.txt", World(i => rows[i][1], 55));
         File.WriteAllLines("_TimeToBeatExpert.txt", World(i => rows[i][2], 55));
