@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 Scene scene = new Scene(int.Parse(args[0]));
@@ -117,6 +118,10 @@ public class Scene
         else if ((words[0] == "Run") || (words[0] == "Cancel"))
         {
             Input.ReleaseButton(words[0]);
+        }
+        else if (words[0] == "click")
+        {
+            EventSystem.current.SetSelectedGameObject(null);
         }
         else if (words[0] == "go")
         {

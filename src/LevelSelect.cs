@@ -230,7 +230,9 @@ public class LevelSelect : MonoBehaviour
 
 
         //tmp text variables
-        int currrentLevel = int.Parse(EventSystem.current.currentSelectedGameObject.name);
+        // With nothing selected (a click on empty space), the banner keeps the active level.
+        GameObject selected = EventSystem.current.currentSelectedGameObject;
+        int currrentLevel = (selected == null) ? _levelActive : int.Parse(selected.name);
 
         //Le level change
         if (currrentLevel != _levelActive)

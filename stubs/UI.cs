@@ -35,6 +35,11 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; } = new EventSystem();
 
         public GameObject currentSelectedGameObject { get; internal set; }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            currentSelectedGameObject = selected;
+        }
     }
 }
 

@@ -119,6 +119,19 @@ public class LevelSelectTests : IDisposable
         Assert.Equal("pin3", scene.images["difficultyPin"].sprite.name);
     }
 
+    [Fact]
+    public void Update_KeepsTheBannerWhileNothingIsSelected()
+    {
+        Scene scene = Load("0", "1");
+        scene.Play("");
+        scene.Play("3");
+        scene.Play("click");
+        Assert.Equal("Level 3", scene.texts["nameLevel"].text);
+
+        scene.Play("2");
+        Assert.Equal("Level 2", scene.texts["nameLevel"].text);
+    }
+
     [Theory]
     [InlineData("|10|8|6", 0.8f, 0.8f, 0.8f, 0, false)]
     [InlineData("CP|10|8|6", 0.5f, 0.5f, 1, 0, false)]
