@@ -8,7 +8,7 @@ namespace UnityEngine.UI
     {
         public void Select()
         {
-            EventSystem.current.currentSelectedGameObject = gameObject;
+            EventSystem.current.SetSelectedGameObject(gameObject);
         }
     }
 
@@ -34,7 +34,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; } = new EventSystem();
 
-        public GameObject currentSelectedGameObject { get; internal set; }
+        public GameObject currentSelectedGameObject { get; private set; }
 
         public void SetSelectedGameObject(GameObject selected)
         {
