@@ -232,13 +232,13 @@ public class LevelSelect : MonoBehaviour
         //tmp text variables
         // With nothing selected (a click on empty space), the banner keeps the active level.
         GameObject selected = EventSystem.current.currentSelectedGameObject;
-        int currrentLevel = (selected == null) ? _levelActive : int.Parse(selected.name);
+        int currentLevel = (selected == null) ? _levelActive : int.Parse(selected.name);
 
         //Le level change
-        if (currrentLevel != _levelActive)
+        if (currentLevel != _levelActive)
         {
             //Change le level selectionné pour ne pas changer constamment
-            _levelActive = currrentLevel;
+            _levelActive = currentLevel;
 
             //Récupération des informations du niveau en fonction du level et du monde actif
             string difficultyText = difficultyLine[(worldID - 1) * 30 + _levelActive - 1];
