@@ -201,12 +201,12 @@ public class LevelSelect : MonoBehaviour
     }
 
     //Permet de changer une ligne dans un fichier
-    static void lineChanger(int newTime, string fileName, int line_to_edit)
+    static void lineChanger(int newValue, string fileName, int line_to_edit)
     {
         // line_to_edit is 1-based and must exist in the file, since the array is not grown; the
         // whole file is rewritten on each call.
         string[] arrLine = File.ReadAllLines(fileName);
-        arrLine[line_to_edit - 1] = newTime.ToString("0");
+        arrLine[line_to_edit - 1] = newValue.ToString("0");
         File.WriteAllLines(fileName, arrLine);
     }
 
